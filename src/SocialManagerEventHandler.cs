@@ -1,0 +1,4 @@
+/// <summary>
+/// Nothing is passed, so subscribers learn only that the event occurred.
+/// </summary>
+public delegate void SocialManagerEventHandler();

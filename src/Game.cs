@@ -604,6 +604,8 @@ public class Game : MonoBehaviour
 
   private void Update()
   {
+    // Advances the line and grid tweens, which use the manual update type.
+    HOTween.ManualUpdate(Time.deltaTime);
     if (Input.touchCount > 0)
     {
       if (Input.GetTouch(0).phase == TouchPhase.Began)
@@ -679,7 +681,7 @@ public class Game : MonoBehaviour
     parms.Prop("linesFactor", 1f);
     parms.Ease(EaseType.EaseInOutQuad);
     // Manual update type: the tween advances only on HOTween's manual update calls, not on its own
-    // per-frame update.
+    // per-frame update. Game.Update makes that call once a frame.
     parms.UpdateType(UpdateType.Manual);
     parms.OnUpdate(LinesTweenUpdate);
     parms.OnComplete(LinesTweenComplete);

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using StbImageSharp;
 
@@ -212,7 +213,7 @@ namespace UnityEngine
 
 		private static void Save()
 		{
-			File.WriteAllText(mFile, JsonSerializer.Serialize(mValues));
+			File.WriteAllText(mFile, JsonSerializer.Serialize(mValues, new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
 	}
 

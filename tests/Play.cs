@@ -65,14 +65,17 @@ public static class Play
 		return new Vector2(Screen.width / 2f + centre.x * 100f + (u - 0.5f) * size, Screen.height / 2f + centre.y * 100f + (v - 0.5f) * size);
 	}
 
-	public static void Stroke(List<Vector2> points)
+	/// <summary>
+	/// Holds the pointer at the end for some frames, so that the tiles take every point first.
+	/// </summary>
+	public static void Stroke(List<Vector2> points, int hold = 10)
 	{
 		Host.MouseDown(points[0].x, points[0].y);
 		foreach (Vector2 p in points)
 		{
 			Host.MouseMove(p.x, p.y);
 		}
-		Host.Step(10);
+		Host.Step(hold);
 		Host.MouseUp();
 	}
 
@@ -86,6 +89,20 @@ public static class Play
 		{
 			float t = 0.1f + 0.2f * i;
 			points.Add(At(tile, u1 + (u2 - u1) * t, v1 + (v2 - v1) * t));
+		}
+		Stroke(points);
+	}
+
+	/// <summary>
+	/// A stroke along the middle eight tenths of an arc of a tile.
+	/// </summary>
+	public static void Arc(int tile, float x, float y, float r, float a1, float a2)
+	{
+		List<Vector2> points = new List<Vector2>();
+		for (int i = 0; i <= 8; i++)
+		{
+			float angle = (a1 + (a2 - a1) * (0.1f + 0.1f * i)) * System.MathF.PI / 180f;
+			points.Add(At(tile, x + r * System.MathF.Cos(angle), y + r * System.MathF.Sin(angle)));
 		}
 		Stroke(points);
 	}

@@ -20,6 +20,7 @@ public class StartTests
 		Assert.Null(Host.Find<Demo>());
 		Assert.Equal("第1关", Host.Find<Level>().levelTitle.text);
 		Assert.Equal(1, Host.Find<PageHelpWindow>().pageId);
+		Assert.True(Host.FindPath("Background(Clone)").activeSelf);
 		Assert.Equal("第1页：补全缺少的线条。一笔会画在所有空白格上。", Host.Find<PageHelpWindow>().message.text);
 
 		Play.Boot(data);

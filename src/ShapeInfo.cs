@@ -26,10 +26,14 @@ public class ShapeInfo
 		{
 			case "a":
 				type = ShapeType.Arc;
+				Vector2 centre = new Vector2(node["x"].AsFloat, node["y"].AsFloat);
+				float r = node["r"].AsFloat;
+				float a1 = node["a1"].AsFloat;
+				float a2 = node["a2"].AsFloat;
 				for (int i = 0; i <= SEGMENTS; i++)
 				{
-					float angle = (node["a1"].AsFloat + (node["a2"].AsFloat - node["a1"].AsFloat) * i / SEGMENTS) * System.MathF.PI / 180f;
-					points.Add(new Vector2(node["x"].AsFloat + node["r"].AsFloat * System.MathF.Cos(angle), node["y"].AsFloat + node["r"].AsFloat * System.MathF.Sin(angle)));
+					float angle = (a1 + (a2 - a1) * i / SEGMENTS) * System.MathF.PI / 180f;
+					points.Add(centre + new Vector2(r * System.MathF.Cos(angle), r * System.MathF.Sin(angle)));
 				}
 				break;
 			case "b":

@@ -1,5 +1,5 @@
 /// <summary>
-/// What this build offers, and for which target it is made.
+/// What this build offers.
 /// </summary>
 public class BuildSetting
 {
@@ -10,5 +10,4 @@ public class BuildSetting
 	}
 
 	public bool showMoreGame = true;
-	public BuildTrget target = BuildTrget.Any;
 }

@@ -389,7 +389,7 @@ public class Game : MonoBehaviour
       lineRenderer.color = Settings.frameColor;
     }
 
-    LevelInfo levelInfo = ProfilesManager.currentProfile.currentLevelInfo;
+    LevelInfo levelInfo = App.currentScene == SceneType.Demo ? Info.demoLevel : ProfilesManager.currentProfile.currentLevelInfo;
     Color color = Settings.GetColor(levelInfo.color);
     Color backColor = Settings.GetBackColor(levelInfo.color);
     Tile.shapeColor = color;
@@ -523,13 +523,12 @@ public class Game : MonoBehaviour
           tile.drawTile.ComparePixels(out is1, out is2);
           float minDrawAccuracy = 0;
           float pathAccuracy = 0;
-          // Only the draw threshold changes with difficulty. The path threshold is
-          // easyPathAccuracy in all three cases.
+          // Both thresholds rise with difficulty.
           switch (Settings.difficulty)
           {
             case Difficulty.Normal:
               minDrawAccuracy = Settings.normalDrawAccuracy;
-              pathAccuracy = Settings.easyPathAccuracy;
+              pathAccuracy = Settings.normalPathAccuracy;
               break;
             case Difficulty.Easy:
               minDrawAccuracy = Settings.easyDrawAccuracy;
@@ -537,7 +536,7 @@ public class Game : MonoBehaviour
               break;
             case Difficulty.Hard:
               minDrawAccuracy = Settings.hardDrawAccuracy;
-              pathAccuracy = Settings.easyPathAccuracy;
+              pathAccuracy = Settings.hardPathAccuracy;
               break;
           }
           if (is1 >= minDrawAccuracy && is2 >= pathAccuracy)

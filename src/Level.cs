@@ -282,7 +282,7 @@ public class Level : MonoBehaviour
 
 	/// <summary>
 	/// The parameter is optional so this can be called directly as well as from the profile event.
-	/// Use Hint stays disabled for the rest of the level once a hint or the grid was used.
+	/// Use Hint stays disabled once a hint or the grid was used, until the level restarts.
 	/// </summary>
 	void OnHintsCountChange(Profile profile = null)
 	{
@@ -313,6 +313,7 @@ public class Level : MonoBehaviour
 	void OnGameReset()
 	{
 		hintUsed = false;
+		OnHintsCountChange();
 		UpdateHintButtons();
 	}
 

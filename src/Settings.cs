@@ -11,12 +11,15 @@ public class Settings
 	/// <summary>
 	/// A careful stroke along a shape scores about 0.9 on drawing and 0.95 on the path. A sloppy
 	/// one, under a tenth of a tile off, scores 0.5 to 0.75 on drawing, and a stroke through the
-	/// wrong corner under 0.4 on both.
+	/// wrong corner under 0.4 on both. One that starts a quarter of the way along a line scores
+	/// about 0.67 on drawing and 0.81 on the path.
 	/// </summary>
 	public static float easyDrawAccuracy = 0.5f;
 	public static float normalDrawAccuracy = 0.65f;
 	public static float hardDrawAccuracy = 0.8f;
 	public static float easyPathAccuracy = 0.75f;
+	public static float normalPathAccuracy = 0.85f;
+	public static float hardPathAccuracy = 0.9f;
 
 	public static int levelsOnPage = 4;
 	public static int levelColumns = 2;

@@ -105,7 +105,7 @@ public class DrawingTests
 	}
 
 	[Fact]
-	public void AtHardASloppyStrokeThatPassesAtEasyFails()
+	public void AtHardASloppyStrokeThatPassesAtEasyFailsAndAtNormalOneThatMissesAFifthOfThePath()
 	{
 		Play.Level(1);
 		Play.Line(0, 0, 0.05f, 0.95f, 1);
@@ -115,6 +115,12 @@ public class DrawingTests
 		Game.instance.Reset();
 		Settings.difficulty = Difficulty.Hard;
 		Play.Line(0, 0, 0.05f, 0.95f, 1);
+		Host.Step(1);
+		Assert.False(Game.instance.tiles[0].locked);
+
+		Game.instance.Reset();
+		Settings.difficulty = Difficulty.Normal;
+		Play.Line(0, 0.15f, 0.15f, 1, 1);
 		Host.Step(1);
 		Assert.False(Game.instance.tiles[0].locked);
 	}

@@ -14,6 +14,8 @@ public class StartTests
 	{
 		string data = Play.Boot();
 		Assert.NotNull(Host.Find<Demo>());
+		Assert.Equal(Settings.GetColor(Info.demoLevel.color), Tile.shapeColor);
+		Assert.NotEqual(Info.demoLevel.color, Play.profile.currentLevelInfo.color);
 
 		Play.WinDemo();
 		Assert.True(Play.profile.demoCompleted);

@@ -80,7 +80,7 @@ public class Game : MonoBehaviour
     gameScale = scaleX / scaleY;
     gameScale = Mathf.Round(gameScale * 100) / 100;
     gameScale *= 2;
-    if ((float)Screen.width / (float)Screen.height < 0.73f)
+    if ((float)Screen.width / Screen.height < 0.73f)
     {
       gameScale *= 1.085f;
     }
@@ -164,7 +164,7 @@ public class Game : MonoBehaviour
 
     //Horizontals
 
-    float scaleXz = (float)(levelInfo.width * Tile.size - frameWidth) / (float)(fieldSize - frameWidth);
+    float scaleXz = (float)(levelInfo.width * Tile.size - frameWidth) / (fieldSize - frameWidth);
 
 
     for (int j = 0; j < levelInfo.height; j++)
@@ -173,7 +173,7 @@ public class Game : MonoBehaviour
       {
         // Three evenly spaced lines inside each tile. The step uses integer division, for example
         // 220/4 = 55.
-        float line1Y = (float)(-(float)levelInfo.height * Tile.size / 2f + j * Tile.size + Tile.size / (cellsInRow + 1) * (k + 1)) / 100;
+        float line1Y = (-levelInfo.height * Tile.size / 2f + j * Tile.size + Tile.size / (cellsInRow + 1) * (k + 1)) / 100;
 
         GameObject line1 = Instantiate<GameObject>(Resources.Load<GameObject>("Game/FrameLine"));
         line1.name = "GridLineH" + j;
@@ -187,14 +187,14 @@ public class Game : MonoBehaviour
     }
 
     //Verticals
-    scaleXz = (float)(levelInfo.height * Tile.size - frameWidth) / (float)(fieldSize - frameWidth);
+    scaleXz = (float)(levelInfo.height * Tile.size - frameWidth) / (fieldSize - frameWidth);
 
     for (int i = 0; i < levelInfo.width; i++)
     {
 
       for (int k = 0; k < linesY; k++)
       {
-        float line1X = (float)(-(float)levelInfo.width * Tile.size / 2f + i * Tile.size + Tile.size / (linesY + 1) * (k + 1)) / 100;
+        float line1X = (-levelInfo.width * Tile.size / 2f + i * Tile.size + Tile.size / (linesY + 1) * (k + 1)) / 100;
 
         GameObject line1 = Instantiate<GameObject>(Resources.Load<GameObject>("Game/FrameLine"));
         line1.name = "GridLineV" + i;
@@ -213,13 +213,13 @@ public class Game : MonoBehaviour
 
     lineRenderers = new List<SpriteRenderer>();
 
-    scaleXz = (float)(levelInfo.width * Tile.size - frameWidth) / (float)(fieldSize - frameWidth);
+    scaleXz = (float)(levelInfo.width * Tile.size - frameWidth) / (fieldSize - frameWidth);
 
     // Starts at 1 so only inner tile boundaries are drawn here. The outer edge comes from the side
     // lines below.
     for (int i = 1; i < levelInfo.height; i++)
     {
-      float lineHY = (float)(-(float)levelInfo.height * Tile.size / 2f + i * Tile.size) / 100;
+      float lineHY = (-levelInfo.height * Tile.size / 2f + i * Tile.size) / 100;
 
       GameObject lineH = Instantiate<GameObject>(Resources.Load<GameObject>("Game/FrameLine"));
       lineH.name = "FrameLineH" + i;
@@ -231,11 +231,11 @@ public class Game : MonoBehaviour
       lineRenderers.Add(rendererH);
     }
 
-    scaleXz = (float)(levelInfo.height * Tile.size - frameWidth) / (float)(fieldSize - frameWidth);
+    scaleXz = (float)(levelInfo.height * Tile.size - frameWidth) / (fieldSize - frameWidth);
 
     for (int i = 1; i < levelInfo.width; i++)
     {
-      float lineVX = (float)(-(float)levelInfo.width * Tile.size / 2f + i * Tile.size) / 100f;
+      float lineVX = (-levelInfo.width * Tile.size / 2f + i * Tile.size) / 100f;
 
       GameObject lineV = Instantiate<GameObject>(Resources.Load<GameObject>("Game/FrameLine"));
       lineV.name = "FrameLineV" + i;
@@ -251,7 +251,7 @@ public class Game : MonoBehaviour
     sideLineRenderers = new List<SpriteRenderer>();
 
     // Side lines are three frame widths longer so they cover the corners.
-    scaleXz = (float)(levelInfo.width * Tile.size + frameWidth * 3) / (float)(fieldSize + frameWidth * 3);
+    scaleXz = (float)(levelInfo.width * Tile.size + frameWidth * 3) / (fieldSize + frameWidth * 3);
 
     for (int i = 0; i < 2; i++)
     {
@@ -260,7 +260,7 @@ public class Game : MonoBehaviour
       lineH.transform.SetParent(frame.transform, false);
       if (i == 0)
       {
-        lineH.transform.localPosition = new Vector3(0, (float)(-(float)levelInfo.height * Tile.size / 2f - frameWidth / 2) / 100, 0);
+        lineH.transform.localPosition = new Vector3(0, (-levelInfo.height * Tile.size / 2f - frameWidth / 2) / 100, 0);
       }
       else
       {
@@ -272,7 +272,7 @@ public class Game : MonoBehaviour
       sideLineRenderers.Add(rendererH);
     }
 
-    scaleXz = (float)(levelInfo.height * Tile.size + frameWidth * 3) / (float)(fieldSize + frameWidth * 3);
+    scaleXz = (float)(levelInfo.height * Tile.size + frameWidth * 3) / (fieldSize + frameWidth * 3);
 
     for (int i = 0; i < 2; i++)
     {
@@ -282,7 +282,7 @@ public class Game : MonoBehaviour
       lineV.transform.localEulerAngles = new Vector3(0f, 0f, 90f);
       if (i == 0)
       {
-        lineV.transform.localPosition = new Vector3((float)(-(float)levelInfo.width * Tile.size / 2f - frameWidth / 2) / 100, 0, 0);
+        lineV.transform.localPosition = new Vector3((-levelInfo.width * Tile.size / 2f - frameWidth / 2) / 100, 0, 0);
       }
       else
       {
@@ -295,7 +295,7 @@ public class Game : MonoBehaviour
     }
 
     boxCollider = GetComponent<BoxCollider>();
-    float screenRatio = (float)Screen.width / (float)Screen.height;
+    float screenRatio = (float)Screen.width / Screen.height;
     // Dividing by gameScale cancels the transform's scale. The collider's size is therefore fixed
     // in world units and its width follows the screen aspect, so a stroke can start outside the
     // tiles.
@@ -643,7 +643,7 @@ public class Game : MonoBehaviour
               int x = (int)Mathf.Round(((drawPos.x / gameScale) + tile.drawTile.drawDelta.x) * 100.0f);
               int y = (int)Mathf.Round(((drawPos.y / gameScale) + tile.drawTile.drawDelta.y) * 100.0f);
 
-              Vector2 drawPosn = new Vector2((float)x, (float)y);
+              Vector2 drawPosn = new Vector2(x, y);
               tile.drawTile.DrawPoint(drawPosn);
             }
           }

@@ -102,11 +102,11 @@ public class Level : MonoBehaviour
 	{
 		if (!result)
 		{
-			tipsTxt.GetComponent<Text>().color = new Color(200f / 255f, 14f / 255f, 9f / 255f, 1);
+			tipsTxt.color = new Color(200f / 255f, 14f / 255f, 9f / 255f, 1);
 		}
 		else
 		{
-			tipsTxt.GetComponent<Text>().color = new Color(43f / 255f, 195f / 255f, 8f / 255f, 1);
+			tipsTxt.color = new Color(43f / 255f, 195f / 255f, 8f / 255f, 1);
 		}
 		tipsTxt.text = content;
 		tipsTxt.transform.parent.gameObject.SetActive(true);
@@ -133,15 +133,15 @@ public class Level : MonoBehaviour
 		clearButton.SetActive(true);
 		largeClearButton.SetActive(false);
 
-        GameObject pageHelpButton = (GameObject)Instantiate(Resources.Load<GameObject>("UI/Components/PageHelpButton"));
+        GameObject pageHelpButton = Instantiate(Resources.Load<GameObject>("UI/Components/PageHelpButton"));
         pageHelpButton.name = "PageHelpButton";
-        pageHelpButton.transform.SetParent(topButtonsTransform.transform, false);
+        pageHelpButton.transform.SetParent(topButtonsTransform, false);
 
-        GameObject statisticLine = (GameObject)Instantiate(Resources.Load<GameObject>("UI/Components/StatisticLine"));
+        GameObject statisticLine = Instantiate(Resources.Load<GameObject>("UI/Components/StatisticLine"));
         statisticLine.name = "StatisticLine";
 		statisticLine.transform.SetParent(uiCanvas.transform, false);
 
-		GameObject gameObj = (GameObject)Instantiate(Resources.Load<GameObject>("Game/Game"));
+		GameObject gameObj = Instantiate(Resources.Load<GameObject>("Game/Game"));
 		gameObj.name = "Game";
 		gameObj.transform.SetParent(transform, false);
 
@@ -152,7 +152,7 @@ public class Level : MonoBehaviour
 
 		// Taller screens, such as 1080x1920 (0.5625), move the title up 55 units and the continue
 		// text down 55 units.
-		if ((float)Screen.width / (float)Screen.height < 0.73f)
+		if ((float)Screen.width / Screen.height < 0.73f)
 		{
 			levelTitle.transform.localPosition = new Vector3(levelTitle.transform.localPosition.x, levelTitle.transform.localPosition.y + 55, levelTitle.transform.localPosition.z);
 			continueText.transform.localPosition = new Vector3(continueText.transform.localPosition.x, continueText.transform.localPosition.y - 55, continueText.transform.localPosition.z);
@@ -560,14 +560,14 @@ public class Level : MonoBehaviour
 	void ShowButtons()
 	{
 		TweenParms parms = new TweenParms();
-		parms.Prop("localPosition", (object)topButtonsShowPosition);
+		parms.Prop("localPosition", topButtonsShowPosition);
 		parms.Ease(EaseType.EaseOutCubic);
 		parms.UpdateType(UpdateType.TimeScaleIndependentUpdate);
 		parms.OnComplete(ShowButtonsComplete);
 		HOTween.To(topButtonsTransform, 0.2f, parms);
 
 		parms = new TweenParms();
-		parms.Prop("localPosition", (object)bottomButtonsShowPosition);
+		parms.Prop("localPosition", bottomButtonsShowPosition);
 		parms.Ease(EaseType.EaseOutCubic);
 		parms.UpdateType(UpdateType.TimeScaleIndependentUpdate);
 		HOTween.To(bottomButtonsTransform, 0.2f, parms);
@@ -588,14 +588,14 @@ public class Level : MonoBehaviour
 		bottomButtonsHidePosition = bottomButtonsShowPosition + new Vector3(0, -580, 0);
 
 		TweenParms parms = new TweenParms();
-		parms.Prop("localPosition", (object)topButtonsHidePosition);
+		parms.Prop("localPosition", topButtonsHidePosition);
 		parms.Ease(EaseType.EaseInCubic);
 		parms.UpdateType(UpdateType.TimeScaleIndependentUpdate);
 		parms.OnComplete(HideButtonsComplete);
 		HOTween.To(topButtonsTransform, 0.2f, parms);
 
 		parms = new TweenParms();
-		parms.Prop("localPosition", (object)bottomButtonsHidePosition);
+		parms.Prop("localPosition", bottomButtonsHidePosition);
 		parms.Ease(EaseType.EaseInCubic);
 		parms.UpdateType(UpdateType.TimeScaleIndependentUpdate);
 		HOTween.To(bottomButtonsTransform, 0.2f, parms);

@@ -5,7 +5,7 @@ public class LevelsCompleteAchievement : Achievement
 	public override float progress
 	{
 		// Whole percent, for example 7 of 30 gives 23.
-		get { return Mathf.Round((float)count / (float)info.param * 100); }
+		get { return Mathf.Round((float)count / info.param * 100); }
 	}
 	
 	public override string progressString

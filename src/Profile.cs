@@ -320,7 +320,7 @@ public class Profile
 		for (int i = 0; i < Info.levels.Count; i++)
 		{
 			// Debug builds start with every level complete.
-			levelsComplete.Add(App.instance.isDebug ? true : false);
+			levelsComplete.Add(App.instance.isDebug);
 		}
 
 		levelsTime.Clear();

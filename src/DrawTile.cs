@@ -150,9 +150,7 @@ public class DrawTile : MonoBehaviour
 				Color32 bpixel = brushPixels[by * Tile.brushSize + bx];
 				// Keeps whichever alpha is stronger, so overlapping brush stamps never thin out
 				// earlier strokes.
-				Color32 p = ((pixel.a <= bpixel.a) ? (bpixel) : (pixel));
-
-				pixels[(y + by) * Tile.size + x + bx] = p;
+				pixels[(y + by) * Tile.size + x + bx] = pixel.a <= bpixel.a ? bpixel : pixel;
 			}
 		}
 
@@ -180,9 +178,7 @@ public class DrawTile : MonoBehaviour
 			// over to later frames.
 			for (int i = 0; i < 20 && pointsQueue.Count > 0; i++)
 			{
-				Vector2 key = pointsQueue[0];
-
-				DrawBrush(key);
+				DrawBrush(pointsQueue[0]);
 
 				pointsQueue.RemoveAt(0);
 			}

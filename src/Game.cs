@@ -518,8 +518,8 @@ public class Game : MonoBehaviour
       {
         if (!tile.locked && tile.drawTile != null)
         {
-          float is1 = 0f;
-          float is2 = 0f;
+          float is1;
+          float is2;
           tile.drawTile.ComparePixels(out is1, out is2);
           float minDrawAccuracy = 0;
           float pathAccuracy = 0;
@@ -643,8 +643,7 @@ public class Game : MonoBehaviour
               int x = (int)Mathf.Round(((drawPos.x / gameScale) + tile.drawTile.drawDelta.x) * 100.0f);
               int y = (int)Mathf.Round(((drawPos.y / gameScale) + tile.drawTile.drawDelta.y) * 100.0f);
 
-              Vector2 drawPosn = new Vector2(x, y);
-              tile.drawTile.DrawPoint(drawPosn);
+              tile.drawTile.DrawPoint(new Vector2(x, y));
             }
           }
         }

@@ -164,7 +164,7 @@ public class Game : MonoBehaviour
 
     //Horizontals
 
-    float scaleXz = (float)(levelInfo.width * Tile.size - frameWidth) / (fieldSize - frameWidth);
+    float lineScale = (float)(levelInfo.width * Tile.size - frameWidth) / (fieldSize - frameWidth);
 
 
     for (int j = 0; j < levelInfo.height; j++)
@@ -179,7 +179,7 @@ public class Game : MonoBehaviour
         line1.name = "GridLineH" + j;
         line1.transform.SetParent(grid.transform, false);
         line1.transform.localPosition = new Vector3(0, line1Y, 0);
-        line1.transform.localScale = new Vector3(scaleXz, 0.5f, 1f);
+        line1.transform.localScale = new Vector3(lineScale, 0.5f, 1f);
 
         SpriteRenderer renderer1 = line1.GetComponent<SpriteRenderer>();
         gridRenderers.Add(renderer1);
@@ -187,7 +187,7 @@ public class Game : MonoBehaviour
     }
 
     //Verticals
-    scaleXz = (float)(levelInfo.height * Tile.size - frameWidth) / (fieldSize - frameWidth);
+    lineScale = (float)(levelInfo.height * Tile.size - frameWidth) / (fieldSize - frameWidth);
 
     for (int i = 0; i < levelInfo.width; i++)
     {
@@ -201,7 +201,7 @@ public class Game : MonoBehaviour
         line1.transform.SetParent(grid.transform, false);
         line1.transform.localEulerAngles = new Vector3(0f, 0f, 90f);
         line1.transform.localPosition = new Vector3(line1X, 0, 0);
-        line1.transform.localScale = new Vector3(scaleXz, 0.5f, 1f);
+        line1.transform.localScale = new Vector3(lineScale, 0.5f, 1f);
 
         SpriteRenderer renderer1 = line1.GetComponent<SpriteRenderer>();
         gridRenderers.Add(renderer1);
@@ -213,7 +213,7 @@ public class Game : MonoBehaviour
 
     lineRenderers = new List<SpriteRenderer>();
 
-    scaleXz = (float)(levelInfo.width * Tile.size - frameWidth) / (fieldSize - frameWidth);
+    lineScale = (float)(levelInfo.width * Tile.size - frameWidth) / (fieldSize - frameWidth);
 
     // Starts at 1 so only inner tile boundaries are drawn here. The outer edge comes from the side
     // lines below.
@@ -225,13 +225,13 @@ public class Game : MonoBehaviour
       lineH.name = "FrameLineH" + i;
       lineH.transform.SetParent(frame.transform, false);
       lineH.transform.localPosition = new Vector3(0, lineHY, 0);
-      lineH.transform.localScale = new Vector3(scaleXz, 1f, 1f);
+      lineH.transform.localScale = new Vector3(lineScale, 1f, 1f);
 
       SpriteRenderer rendererH = lineH.GetComponent<SpriteRenderer>();
       lineRenderers.Add(rendererH);
     }
 
-    scaleXz = (float)(levelInfo.height * Tile.size - frameWidth) / (fieldSize - frameWidth);
+    lineScale = (float)(levelInfo.height * Tile.size - frameWidth) / (fieldSize - frameWidth);
 
     for (int i = 1; i < levelInfo.width; i++)
     {
@@ -242,7 +242,7 @@ public class Game : MonoBehaviour
       lineV.transform.SetParent(frame.transform, false);
       lineV.transform.localEulerAngles = new Vector3(0f, 0f, 90f);
       lineV.transform.localPosition = new Vector3(lineVX, 0, 0);
-      lineV.transform.localScale = new Vector3(scaleXz, 1f, 1f);
+      lineV.transform.localScale = new Vector3(lineScale, 1f, 1f);
 
       SpriteRenderer rendererV = lineV.GetComponent<SpriteRenderer>();
       lineRenderers.Add(rendererV);
@@ -251,7 +251,7 @@ public class Game : MonoBehaviour
     sideLineRenderers = new List<SpriteRenderer>();
 
     // Side lines are three frame widths longer so they cover the corners.
-    scaleXz = (float)(levelInfo.width * Tile.size + frameWidth * 3) / (fieldSize + frameWidth * 3);
+    lineScale = (float)(levelInfo.width * Tile.size + frameWidth * 3) / (fieldSize + frameWidth * 3);
 
     for (int i = 0; i < 2; i++)
     {
@@ -266,13 +266,13 @@ public class Game : MonoBehaviour
       {
         lineH.transform.localPosition = new Vector3(0, (levelInfo.height * Tile.size / 2 + frameWidth / 2) / 100f, 0);
       }
-      lineH.transform.localScale = new Vector3(scaleXz, 1f, 1f);
+      lineH.transform.localScale = new Vector3(lineScale, 1f, 1f);
 
       SpriteRenderer rendererH = lineH.GetComponent<SpriteRenderer>();
       sideLineRenderers.Add(rendererH);
     }
 
-    scaleXz = (float)(levelInfo.height * Tile.size + frameWidth * 3) / (fieldSize + frameWidth * 3);
+    lineScale = (float)(levelInfo.height * Tile.size + frameWidth * 3) / (fieldSize + frameWidth * 3);
 
     for (int i = 0; i < 2; i++)
     {
@@ -288,7 +288,7 @@ public class Game : MonoBehaviour
       {
         lineV.transform.localPosition = new Vector3((levelInfo.width * Tile.size / 2 + frameWidth / 2) / 100f, 0, 0);
       }
-      lineV.transform.localScale = new Vector3(scaleXz, 1f, 1f);
+      lineV.transform.localScale = new Vector3(lineScale, 1f, 1f);
 
       SpriteRenderer rendererV = lineV.GetComponent<SpriteRenderer>();
       sideLineRenderers.Add(rendererV);
@@ -518,9 +518,9 @@ public class Game : MonoBehaviour
       {
         if (!tile.locked && tile.drawTile != null)
         {
-          float is1;
-          float is2;
-          tile.drawTile.ComparePixels(out is1, out is2);
+          float drawPercent;
+          float pathPercent;
+          tile.drawTile.ComparePixels(out drawPercent, out pathPercent);
           float minDrawAccuracy = 0;
           float pathAccuracy = 0;
           // Both thresholds rise with difficulty.
@@ -539,7 +539,7 @@ public class Game : MonoBehaviour
               pathAccuracy = Settings.hardPathAccuracy;
               break;
           }
-          if (is1 >= minDrawAccuracy && is2 >= pathAccuracy)
+          if (drawPercent >= minDrawAccuracy && pathPercent >= pathAccuracy)
           {
             // Each passing tile locks 0.2 s after the previous one and plays the page's next note,
             // wrapping around. pageInfo.notes must not be empty. With three tiles the delays are
@@ -561,7 +561,7 @@ public class Game : MonoBehaviour
           {
             // Failing tiles are tinted by how close they came. A product of 0.375 is halfway.
             // Color.Lerp clamps, so 0.75 or above shows the full near colour.
-            Color color = Color.Lerp(DrawTile.clearColor, DrawTile.nearColor, is1 * is2 / (0.75f));
+            Color color = Color.Lerp(DrawTile.clearColor, DrawTile.nearColor, drawPercent * pathPercent / (0.75f));
             tile.drawTile.SetBackColor(color, 0f);
             complete = false;
           }

@@ -48,9 +48,9 @@ public class Info
 		achievements = new List<AchievementInfo>();
 		for (int i = 0; i < node["ach"].Count; i++)
 		{
-			string kind = node["ach"][i]["id"];
+			string id = node["ach"][i]["id"];
 			// Achievements with these ids are never loaded.
-			if (kind == "td4" || kind == "td5")
+			if (id == "td4" || id == "td5")
 				continue;
 			
 			AchievementInfo achinfo = new AchievementInfo(node["ach"][i]);

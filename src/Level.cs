@@ -68,7 +68,7 @@ public class Level : MonoBehaviour
 	/// <summary>
 	/// Only one tip shows at a time; tips requested while one is visible are dropped, not queued.
 	/// </summary>
-	private bool isShow = true;//提示
+	private bool canShowTips = true;//提示
 	public GameObject moreGameA;
 	public Text tipsTxt;
 	void Awake()
@@ -83,9 +83,9 @@ public class Level : MonoBehaviour
 	/// <param name="result"></param>
 	public void ShowTips(string content, bool result)
 	{
-		if (isShow)
+		if (canShowTips)
 		{
-			isShow = false;
+			canShowTips = false;
 		}
 		else
 		{
@@ -112,7 +112,7 @@ public class Level : MonoBehaviour
 		tipsTxt.transform.parent.gameObject.SetActive(true);
 		yield return new WaitForSeconds(1f);
 		tipsTxt.transform.parent.gameObject.SetActive(false);
-		isShow = true;
+		canShowTips = true;
 	}
 
 	// Use this for initialization
@@ -198,7 +198,7 @@ public class Level : MonoBehaviour
 		}
 		// The menu button's starting position; the first time it moves, Update hides the
 		// more-games button.
-		dis = menuButton.transform.position;
+		menuButtonStartPosition = menuButton.transform.position;
 
 		clearButton.transform.GetComponent<RectTransform>().anchoredPosition3D += new Vector3(0, 340, 0);
 	}
@@ -228,7 +228,7 @@ public class Level : MonoBehaviour
 	// Update is called once per frame
 
 	
-	private Vector3 dis;
+	private Vector3 menuButtonStartPosition;
 	void Update()
 	{
 		// Escape acts only while no window is open. After a win it advances like a tap on the
@@ -245,7 +245,7 @@ public class Level : MonoBehaviour
 				WindowsManager.ShowWindow(WindowType.PauseWindow);
 			}
 		}
-		if (menuButton.transform.position != dis && isFirst)
+		if (menuButton.transform.position != menuButtonStartPosition && isFirst)
 		{
 			if (moreGameA != null)
 			{
@@ -516,13 +516,13 @@ public class Level : MonoBehaviour
 
 	void OnWholeGameTileDrawn()
 	{
-		Achievement achPuz = ProfilesManager.currentProfile.GetAchievement(AchievementKind.WholeTileDrawn, 0);
-		if (achPuz != null && !achPuz.isComplete)
+		Achievement achWhole = ProfilesManager.currentProfile.GetAchievement(AchievementKind.WholeTileDrawn, 0);
+		if (achWhole != null && !achWhole.isComplete)
 		{
-			achPuz.isComplete = true;
+			achWhole.isComplete = true;
 			ProfilesManager.currentProfile.SaveData();
 			currAchievs = new List<Achievement>();
-			currAchievs.Add(achPuz);
+			currAchievs.Add(achWhole);
 
 			Achievement achAll = ProfilesManager.currentProfile.GetAchievement(AchievementKind.AllAchievsTaken, 0);
 			if (achAll != null && !achAll.isComplete)

@@ -1,7 +1,6 @@
 // Stand-in for Unity's object model (UnityEngine): Object, GameObject, Component, Transform,
-// RectTransform and MonoBehaviour. Unwritten scenes and prefabs are made up as ../shared/DESIGN.md
-// says: a new behaviour's null serialized references get child objects, and GetComponent adds a
-// missing engine component.
+// RectTransform and MonoBehaviour. Unwritten scenes and prefabs are made up: a new behaviour's null
+// serialized references get child objects, and GetComponent adds a missing engine component.
 using System;
 using System.Collections;
 using System.Collections.Generic;
